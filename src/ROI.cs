@@ -135,6 +135,11 @@ namespace HalROIs
 		public abstract void rebuildROI();
 
         public abstract roi_collRoiObj MakeROICollObj();
+
+        public abstract HRegion GetRegionInstance();
+        public abstract HRegion GetRegionInstance(int lppv);
+        public abstract void Paint(HTuple win);
+        public abstract void Union(out HObject outImage, out HObject ho_tmp, HSystem hsys = null);
 		
 	}
 }

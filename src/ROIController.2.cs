@@ -44,5 +44,38 @@ namespace HalROIs
             DisplayROIs(m_hv_window);
 
         }
+
+        //--------------------------------------------------------------
+        // Window bound by OpenWindow; null when none is open.
+        //--------------------------------------------------------------
+        private HTuple m_hv_window = null;
+        private bool m_bOpenCloseWindow = false;
+
+        // The active ROI is highlighted in the active colour.
+        private string m_SelectColor { get { return activeColor; } }
+
+        public ROIOpMode DisplayMode { get; set; }
+
+        public void setOpenCloseWindowState(bool bOpen)
+        {
+            m_bOpenCloseWindow = bOpen;
+        }
+
+        // Binds win only while opening is allowed and win holds a window.
+        public void OpenWindow(HTuple win)
+        {
+            if (m_bOpenCloseWindow && win != null && win.Length > 0)
+                m_hv_window = win;
+        }
+
+        public void CloseWindow()
+        {
+            m_hv_window = null;
+        }
+
+        public void DisplayActROINone()
+        {
+            activeROIidx = -1;
+        }
     }
 }

@@ -19,8 +19,8 @@ namespace HalROIs
             // Painting needs a bound window, so with none open nothing happens.
             if (m_hv_window == null)
                 return;
-            // actROI of -1 means no ROI is active, so there is nothing to highlight.
-            if (actROI < 0)
+            // activeROIidx of -1 means no ROI is active, so there is nothing to highlight.
+            if (activeROIidx < 0)
                 return;
 
             // These draw settings stay on the window after this call and apply to whatever is
@@ -29,7 +29,7 @@ namespace HalROIs
             HOperatorSet.SetColor(m_hv_window, m_SelectColor);
             HOperatorSet.SetLineWidth(m_hv_window, 4);
 
-            roiList[actROI].Paint(m_hv_window);
+            ROIDoc.ROIs[activeROIidx].Paint(m_hv_window);
         }
         //------------------------------------
         // Paint all roi regions
@@ -40,7 +40,7 @@ namespace HalROIs
             // shapes appear in one update.
             HOperatorSet.SetSystem("flush_graphic", "false");
             HOperatorSet.ClearWindow(m_hv_window);
-            foreach (ROI roi in roiList)
+            foreach (ROI roi in ROIDoc.ROIs)
             {
                 roi.Paint(m_hv_window);
             }
@@ -58,13 +58,14 @@ namespace HalROIs
             //--------------------------------------------------
             // generate region from each ROIs
             //--------------------------------------------------
-            HObject hotmp, ho_Rgn;
+            HObject hotmp, ho_Rgn, ho_Shape;
 
-            // With an empty roiList this empty object is what gets returned.
+            // With an empty ROI list this empty object is what gets returned.
             HOperatorSet.GenEmptyObj(out ho_Rgn);
-            foreach (ROI r in roiList)
+            foreach (ROI r in ROIDoc.ROIs)
             {
-                r.Union(out ho_Rgn, out hotmp, hsys);
+                r.Union(out ho_Shape, out hotmp, hsys);
+                HOperatorSet.Union2(out ho_Rgn, ho_Rgn, ho_Shape);
             }
 
             return ho_Rgn;
@@ -78,14 +79,14 @@ namespace HalROIs
         {
             // The controller's own list is returned, not a copy, so changes the caller makes to it
             // change the controller.
-            return roiList;
+            return ROIDoc.ROIs;
         }
         //------------------------------------------------------
         public ROI GetActiveROI()
         {
-            // Precondition: an ROI is active. With actROI at -1 the List indexer throws
+            // Precondition: an ROI is active. With activeROIidx at -1 the List indexer throws
             // ArgumentOutOfRangeException.
-            return roiList[actROI];
+            return ROIDoc.ROIs[activeROIidx];
         }
         //------------------------------------------------------
         public void DisplayROIs(HTuple win)
@@ -93,7 +94,7 @@ namespace HalROIs
             // Unlike PaintVisibleRois, this holds back output only for the given window and does
             // not clear it, so the shapes draw over what is already shown.
             HOperatorSet.SetWindowParam(win, "flush", "false");
-            foreach (ROI roi in roiList)
+            foreach (ROI roi in ROIDoc.ROIs)
             {
                 roi.Paint(win);
             }
@@ -108,9 +109,9 @@ namespace HalROIs
         //------------------------------------------------------
         public void AddROI(ROI roi)
         {
-            roiList.Add(roi);
+            ROIDoc.ROIs.Add(roi);
             // The ROI just added becomes the active one; its index is always the last in the list.
-            actROI = roiList.Count - 1;
+            activeROIidx = ROIDoc.ROIs.Count - 1;
         }
         //------------------------------------------------------
         // Delete active ROI in list
@@ -119,11 +120,11 @@ namespace HalROIs
         public void DeleteActiveROIList()
         {
             // With no active ROI this does nothing.
-            if (actROI >= 0)
+            if (activeROIidx >= 0)
             {
-                roiList.RemoveAt(actROI);
+                ROIDoc.ROIs.RemoveAt(activeROIidx);
                 // Removing shifts the indices of later ROIs, so no ROI stays active.
-                actROI = -1;
+                activeROIidx = -1;
             }
         }
         //------------------------------------------------------
@@ -132,7 +133,7 @@ namespace HalROIs
         //------------------------------------------------------
         public void DeleteAllROIList()
         {
-            roiList.Clear();
+            ROIDoc.ROIs.Clear();
         }
         //--------------------------------------------------------
         // Set ROI list to changing list region
@@ -141,10 +142,10 @@ namespace HalROIs
         {
             // The caller's list is copied by reference into the existing list, so adding or
             // removing items here later does not change the caller's list.
-            roiList.Clear();
+            ROIDoc.ROIs.Clear();
             foreach (ROI r in ROIs)
             {
-                roiList.Add(r);
+                ROIDoc.ROIs.Add(r);
             }
         }
 

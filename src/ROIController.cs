@@ -6,7 +6,7 @@ namespace HalROIs
 {
     //用于管理存储ROI并与外部控制类交互
     //输出显示以及输入修改等操作
-	public class ROIController
+	public partial class ROIController
 	{
         public ROIDoc ROIDoc { get; private set; }
 

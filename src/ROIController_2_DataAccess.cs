@@ -51,6 +51,18 @@ namespace HalROIs
         /// An XML complement of yes maps to this value.
         /// </summary>
         MODE_ROI_NEG = 1,     // ROIs - ROI
+        MODE_ROI_POS_COM = 2, // complement of (ROIs + ROI)
+        MODE_ROI_NEG_COM = 3, // complement of (ROIs - ROI)
+    }
+    //--------------------------------------------------------------
+    // Line style of a ROI outline
+    //--------------------------------------------------------------
+    public enum linestyle
+    {
+        DotLine,
+        DashLine,
+        DotDashLine,
+        SolidLine,
     }
     //--------------------------------------------------------------
     // Shape of a ROI

@@ -10,7 +10,7 @@ namespace HalROIs
     /// hit-testing.
     /// </summary>
     [Serializable]
-	public class ROIEllipse : ROI
+	public partial class ROIEllipse : ROI
 	{
 		//椭圆半径，初始在X轴正方向
         //类成员，半径1为x轴方向长度，半径2为y轴方向
@@ -36,6 +36,9 @@ namespace HalROIs
         public ROIEllipse()
         {
             ROIShapeType = ROIShapeType.Ellipse;
+            // Every new ellipse starts as an added shape; loading from XML sets the sign
+            // afterwards.
+            OperatorFlag = ROIOpMode.MODE_ROI_POS;
             NumHandles = 6;
             activeHandleIdx = 4;
         }

@@ -8,7 +8,7 @@ namespace HalROIs
     /// All state is plain doubles, so rebuildROI only has to regenerate the handle tuples.
     /// </summary>
     [Serializable]
-	public class ROIRectangle1 : ROI
+	public partial class ROIRectangle1 : ROI
 	{
 		//矩形坐标
         //类成员，左上角与右下角的行列坐标
@@ -21,7 +21,8 @@ namespace HalROIs
 		public ROIRectangle1()
 		{
 			// Handle tuples stay null until createROI or rebuildROI runs.
-			ROIShapeType=ROIShapeType.Rect1;
+			ROIShapeType=ROIShapeType.Rectangle1;
+			OperatorFlag = ROIOpMode.MODE_ROI_POS;
 			NumHandles = 9;
 			activeHandleIdx = 8;
 		}
@@ -204,19 +205,19 @@ namespace HalROIs
 
         public override roi_collRoiObj MakeROICollObj()
         {
-            roi_collRoiRectangle1 rr = new roi_collRoiRectangle1();
+            roi_collRoiRect1 rr = new roi_collRoiRect1();
 
             rr.operation = roiOperation.union ;
             if (OperatorFlag == ROIOpMode.MODE_ROI_NEG)
                 rr.complement = roiComplement.yes;
             else rr.complement = roiComplement.no;
 
-            roi_collRoiRectangle1Data data = new roi_collRoiRectangle1Data();
+            roi_collRoiRect1Data data = new roi_collRoiRect1Data();
 
-            data.topLeftR = topLeftR;
-            data.topLeftC = topLeftC;
-            data.bottomRightR = bottomRightR;
-            data.bottomRightC = bottomRightC;
+            data.row1 = topLeftR;
+            data.col1 = topLeftC;
+            data.row2 = bottomRightR;
+            data.col2 = bottomRightC;
             rr.data = data;
             return rr;
         }

@@ -8,7 +8,7 @@ namespace HalROIs
     /// hom2D is not serialized; call rebuildROI after deserializing, before use.
     /// </summary>
     [Serializable]
-	public class ROIRectangle2 : ROI
+	public partial class ROIRectangle2 : ROI
 	{
 		//矩形的宽和高
         //类成员，长度和高度
@@ -55,7 +55,9 @@ namespace HalROIs
 		/// </summary>
 		public ROIRectangle2()
 		{
-            ROIShapeType = ROIShapeType.Rect2;
+            // This shape has no Exist check, so it is drawn whatever its lengths are.
+            ROIShapeType = ROIShapeType.Rectangle2;
+            OperatorFlag = ROIOpMode.MODE_ROI_POS;
 			NumHandles = 6;
 			activeHandleIdx = 4;
 		}
@@ -289,18 +291,18 @@ namespace HalROIs
 
         public override roi_collRoiObj MakeROICollObj()
         {
-            roi_collRoiRectangle2 rr = new roi_collRoiRectangle2();
+            roi_collRoiRect2 rr = new roi_collRoiRect2();
 
             if (OperatorFlag == ROIOpMode.MODE_ROI_NEG)
                 rr.complement = roiComplement.yes;
             else rr.complement = roiComplement.no;
             rr.operation = roiOperation.union;
 
-            roi_collRoiRectangle2Data data = new roi_collRoiRectangle2Data();
+            roi_collRoiRect2Data data = new roi_collRoiRect2Data();
             data.row = midR;
             data.col = midC;
-            data.length1 = length1;
-            data.length2 = length2;
+            data.len1 = length1;
+            data.len2 = length2;
             // Exported in degrees with HALCON's sign: a phi of π/2 becomes -90.
             data.phi = -phi * 180.0 / Math.PI;
 

@@ -3,7 +3,7 @@ using HalconDotNet;
 namespace HalROIs
 {
     //--------------------------------------------------------------
-    public class ROICircle : ROI
+    public partial class ROICircle : ROI
     {
         //--------------------------------------------------------------
         // Info [ instance variable ]
@@ -43,7 +43,7 @@ namespace HalROIs
         {
             // Every new circle starts as an added shape; loading from XML sets the sign
             // afterwards.
-            Shape = ROIShapeType.Circle;
+            ROIShapeType = ROIShapeType.Circle;
             OperatorFlag = ROIOpMode.MODE_ROI_POS;
         }
 
@@ -93,7 +93,7 @@ namespace HalROIs
     }
 
     //--------------------------------------------------------------
-    public class ROIRectangle1 : ROI
+    public partial class ROIRectangle1 : ROI
     {
         //--------------------------------------------------------------
         // Info [ instance variable ]
@@ -101,26 +101,26 @@ namespace HalROIs
         //-Upper left corner row coordinate ----
         public double Row1
         {
-            get;
-            set;
+            get { return topLeftR; }
+            set { topLeftR = value; }
         }
         //-Upper left corner column coordinate ----
         public double Column1
         {
-            get;
-            set;
+            get { return topLeftC; }
+            set { topLeftC = value; }
         }
         //-Lower right corner row coordinate ----
         public double Row2
         {
-            get;
-            set;
+            get { return bottomRightR; }
+            set { bottomRightR = value; }
         }
         //-Lower right corner column coordinate ----
         public double Column2
         {
-            get;
-            set;
+            get { return bottomRightC; }
+            set { bottomRightC = value; }
         }
         //--------------------------------------------------------------
         // Info [ rate of abundance of instance variable ]
@@ -133,15 +133,6 @@ namespace HalROIs
                 // false, and so do reversed corners such as Row1 50 and Row2 20.
                 return ((Row2 - Row1) > 0.0) && ((Column2 - Column1) > 0.0);
             }
-        }
-        //--------------------------------------------------------------       
-        // Info [ constractor ]
-        //--------------------------------------------------------------
-        //-std constractor ----
-        public ROIRectangle1()
-        {
-            Shape = ROIShapeType.Rectangle1;
-            OperatorFlag = ROIOpMode.MODE_ROI_POS;
         }
 
         //-----------------------------------------------------------------
@@ -186,7 +177,7 @@ namespace HalROIs
         }
     }
     //--------------------------------------------------------------
-    public class ROIRectangle2 : ROI
+    public partial class ROIRectangle2 : ROI
     {
         //--------------------------------------------------------------
         // Info [ instance variable ]
@@ -194,42 +185,32 @@ namespace HalROIs
         //-Row ----
         public double Row
         {
-            get;
-            set;
+            get { return midR; }
+            set { midR = value; }
         }
         //-Column ----
         public double Column
         {
-            get;
-            set;
+            get { return midC; }
+            set { midC = value; }
         }
         //-Phi ----
         public double Phi
         {
-            get;
-            set;
+            get { return phi; }
+            set { phi = value; }
         }
         //-Length1 ----
         public double Length1
         {
-            get;
-            set;
+            get { return length1; }
+            set { length1 = value; }
         }
         //-Length2 ----
         public double Length2
         {
-            get;
-            set;
-        }
-        //--------------------------------------------------------------       
-        // Info [ constractor ]
-        //--------------------------------------------------------------
-        //-std constractor ----
-        public ROIRectangle2()
-        {
-            // This shape has no Exist check, so it is drawn whatever its lengths are.
-            Shape = ROIShapeType.Rectangle2;
-            OperatorFlag = ROIOpMode.MODE_ROI_POS;
+            get { return length2; }
+            set { length2 = value; }
         }
 
         //-----------------------------------------------------------------
@@ -245,7 +226,7 @@ namespace HalROIs
             hreg = new HRegion();
             // Phi is taken in radians, and the lengths are half edge lengths, so Length1 10 and
             // Length2 5 cover 20 by 10.
-            hreg.GenRectangle2(Row, Column, Phi, Length1, Length2);
+            hreg.GenRectangle2(Row, Column, -Phi, Length1, Length2);
 
             return hreg;
         }
@@ -258,7 +239,7 @@ namespace HalROIs
         public override void Paint(HTuple win)
         {
             // This shape is always drawn, even with zero lengths.
-            HOperatorSet.DispRectangle2(win, Row, Column, Phi, Length1, Length2);
+            HOperatorSet.DispRectangle2(win, Row, Column, -Phi, Length1, Length2);
         }
         //-----------------------------------------------------------
         // Get union region
@@ -266,46 +247,16 @@ namespace HalROIs
         public override void Union(out HObject outImage, out HObject ho_tmp,
                           HSystem hsys=null)
         {
-            HOperatorSet.GenRectangle2(out ho_tmp, Row, Column, Phi, Length1, Length2);
+            HOperatorSet.GenRectangle2(out ho_tmp, Row, Column, -Phi, Length1, Length2);
             HOperatorSet.Union2(out outImage, null, ho_tmp);
         }
     }
     //--------------------------------------------------------------
-    public class ROIEllipse : ROI
+    public partial class ROIEllipse : ROI
     {
         //--------------------------------------------------------------
         // Info [ instance variable ]
         //--------------------------------------------------------------
-        //-Row ----
-        public double Row
-        {
-            get;
-            set;
-        }
-        //-Column ----
-        public double Column
-        {
-            get;
-            set;
-        }
-        //-Phi ----
-        public double Phi
-        {
-            get;
-            set;
-        }
-        //-Radius1 ----
-        public double Radius1
-        {
-            get;
-            set;
-        }
-        //-Radius2 ----
-        public double Radius2
-        {
-            get;
-            set;
-        }
         //--------------------------------------------------------------
         // Info [ rate of abundance of instance variable ]
         //--------------------------------------------------------------
@@ -316,17 +267,6 @@ namespace HalROIs
                 // Both radii must be positive; one zero radius is enough to skip painting.
                 return (Radius1 > 0) && (Radius2 > 0);
             }
-        }
-        //--------------------------------------------------------------       
-        // Info [ constractor ]
-        //--------------------------------------------------------------
-        //-std constractor ----
-        public ROIEllipse()
-        {
-            Shape = ROIShapeType.Ellipse;
-            // Every new ellipse starts as an added shape; loading from XML sets the sign
-            // afterwards.
-            OperatorFlag = ROIOpMode.MODE_ROI_POS;
         }
 
         //-----------------------------------------------------------------
@@ -342,7 +282,7 @@ namespace HalROIs
             hreg = new HRegion();
             // Phi is taken in radians; a new HRegion is created on every call, and the caller owns
             // it.
-            hreg.GenEllipse(Row, Column, Phi, Radius1, Radius2);
+            hreg.GenEllipse(Row, Column, -Phi, Radius1, Radius2);
 
             return hreg;
         }
@@ -356,7 +296,7 @@ namespace HalROIs
         {
             if (Exist)
             {
-                HOperatorSet.DispEllipse(win, Row, Column, Phi, Radius1, Radius2);
+                HOperatorSet.DispEllipse(win, Row, Column, -Phi, Radius1, Radius2);
             }
         }
         //-----------------------------------------------------------
@@ -365,7 +305,7 @@ namespace HalROIs
         public override void Union(out HObject outImage, out HObject ho_tmp,
                           HSystem hsys=null)
         {
-            HOperatorSet.GenEllipse(out ho_tmp, Row, Column, Phi, Radius1, Radius2);
+            HOperatorSet.GenEllipse(out ho_tmp, Row, Column, -Phi, Radius1, Radius2);
             HOperatorSet.Union2(out outImage, null, ho_tmp);
         }
     }

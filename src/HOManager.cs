@@ -1,0 +1,12 @@
+namespace HalROIs.HObjectsManager
+{
+    //===========================================================
+    // Base of the objects managers (see ROIsManager)
+    //===========================================================
+    public class HOManager<TList, TState, TCtrl>
+    {
+        public HOManager()
+        {
+        }
+    }
+}
