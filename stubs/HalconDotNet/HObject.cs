@@ -3,7 +3,9 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.Linq;
+using System.Runtime.InteropServices;
 
 namespace HalconDotNet
 {
@@ -191,17 +193,22 @@ namespace HalconDotNet
         // Reads a PNG or BMP file: one channel where every pixel is gray, else three.
         public HImage(string fileName)
         {
-            using (Bitmap bmp = new Bitmap(fileName))
+            using (Bitmap file = new Bitmap(fileName))
+            using (Bitmap bmp = file.Clone(new Rectangle(0, 0, file.Width, file.Height), PixelFormat.Format24bppRgb))
             {
                 int w = bmp.Width, h = bmp.Height;
+                BitmapData bd = bmp.LockBits(new Rectangle(0, 0, w, h), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
+                byte[] raw = new byte[bd.Stride * h];
+                Marshal.Copy(bd.Scan0, raw, 0, raw.Length);
+                bmp.UnlockBits(bd);
                 byte[][] ch = { new byte[w * h], new byte[w * h], new byte[w * h] };
                 bool gray = true;
                 for (int r = 0; r < h; r++)
                     for (int c = 0; c < w; c++)
                     {
-                        Color px = bmp.GetPixel(c, r);
-                        ch[0][r * w + c] = px.R; ch[1][r * w + c] = px.G; ch[2][r * w + c] = px.B;
-                        gray &= px.R == px.G && px.G == px.B;
+                        int i = r * bd.Stride + c * 3;
+                        ch[0][r * w + c] = raw[i + 2]; ch[1][r * w + c] = raw[i + 1]; ch[2][r * w + c] = raw[i];
+                        gray &= raw[i] == raw[i + 1] && raw[i + 1] == raw[i + 2];
                     }
                 elements = new List<object> { Make(w, h, gray ? new[] { ch[0] } : ch) };
             }
