@@ -14,11 +14,10 @@ namespace HalconDotNet
         // The system image size that complement works in: the last image made or read.
         internal static int ImageWidth = 512, ImageHeight = 512;
 
-        internal static readonly Dictionary<string, string> Settings = new Dictionary<string, string>();
-
+        // The settings the project makes (flush_graphic, border_width) change nothing here: every
+        // drawing call is shown at once.
         public static void SetSystem(HTuple name, HTuple value)
         {
-            Settings[name.S] = value.S;
         }
     }
 
