@@ -180,14 +180,20 @@ namespace HalROIs
             if(viewPort.ContextMenuStrip != null)
             {
                 viewPort.ContextMenuStrip.Dispose();
+                viewPort.ContextMenuStrip = null;
             }
         }
 
         public void VisibleMenu()
         {
-            // InitMenu creates new menu items and a new strip on every call.
+            // InitMenu creates new menu items and a new strip on every call. Disposing the old
+            // strip disposed its class items too, so each controller gets a new one.
             InitMenu();
             viewPort.ContextMenuStrip = hv_MenuStrip;
+            hv_MenuStrip.Opening += new System.ComponentModel.CancelEventHandler(Hv_MenuStrip_Opening);
+            listROICtrl_strip = new List<ToolStripMenuItem>();
+            foreach (ROIController rC in ROIControllerList)
+                addROIControllerMenuItem(rC);
         }
 
         private void InitMenu()
@@ -541,14 +547,18 @@ namespace HalROIs
             // A controller already present is only re-bound to this view. A new one also gets a
             // menu item named after its document, with the controller in Tag for
             // roiCtrl_MenuItem_Click. The first controller added becomes current.
+            addROIControllerMenuItem(rC);
+            if (currentROIControllerIndex < 0)
+                currentROIControllerIndex = ROIControllerList.Count - 1;
+            rC.setViewController(this);
+        }
+        private void addROIControllerMenuItem(ROIController rC)
+        {
             ToolStripMenuItem menu_items = new ToolStripMenuItem(rC.ROIDoc.DocName);
             menu_items.Click += new System.EventHandler(roiCtrl_MenuItem_Click);
             menu_items.Tag = rC;
             listROICtrl_strip.Add(menu_items);
             hv_MenuStrip.Items.Add(menu_items);
-            if (currentROIControllerIndex < 0)
-                currentROIControllerIndex = ROIControllerList.Count - 1;
-            rC.setViewController(this);
         }
         public HWindow HShowWindow
         {

@@ -62,6 +62,24 @@ namespace HalROIs.Tests
         }
 
         [Fact]
+        public void MenuTurnedOffAndOnAgainKeepsClassItemsAndItsState()
+        {
+            HalROIsCtrl ctrl = TestSupport.Control();
+            HWindowControl hwc = ctrl.HWindowControl;
+            ctrl.DisposeMenu();
+            Assert.Null(hwc.ContextMenuStrip);
+
+            ctrl.VisibleMenu();
+            hwc.ContextMenuStrip.Show(hwc, new Point(10, 10));
+            ToolStripItem[] items = hwc.ContextMenuStrip.Items.Cast<ToolStripItem>().ToArray();
+            Assert.Contains(items, i => i.Text == "模板ROI");
+            Assert.All(items.Where(i => i.Text == "删除选中" || i.Text == "正" || i.Text == "负"), i => Assert.False(i.Enabled));
+            items.First(i => i.Text == "搜索ROI").PerformClick();
+            hwc.ContextMenuStrip.Close();
+            Assert.Equal(1, ctrl.GetCurrentROIClass());
+        }
+
+        [Fact]
         public void DrawnShapeShowsInTheWindowInItsColour()
         {
             HalROIsCtrl ctrl = TestSupport.Control();
