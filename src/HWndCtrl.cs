@@ -54,9 +54,10 @@ namespace HalROIs
                     // active ROI is cleared before the switch.
                     getCurrentROIController().setActiveROIIdx(-1);
                     currentROIControllerIndex = idx;
-                    // Observers are told only when the index actually changes; reselecting the
-                    // current controller just returns it.
-                    this.NotifyIconObserver(getCurrentROIController(), ROIsEventType.EVENT_ROI_CONTROLLER_CHANGED);
+                    // Observers, if any, are told only when the index actually changes; reselecting
+                    // the current controller just returns it.
+                    if (NotifyIconObserver != null)
+                        this.NotifyIconObserver(getCurrentROIController(), ROIsEventType.EVENT_ROI_CONTROLLER_CHANGED);
                 }
                 return ROIControllerList[currentROIControllerIndex];
             }
@@ -76,7 +77,8 @@ namespace HalROIs
                     {
                         getCurrentROIController().setActiveROIIdx(-1);
                         currentROIControllerIndex = i;
-                        this.NotifyIconObserver(getCurrentROIController(), ROIsEventType.EVENT_ROI_CONTROLLER_CHANGED);
+                        if (NotifyIconObserver != null)
+                            this.NotifyIconObserver(getCurrentROIController(), ROIsEventType.EVENT_ROI_CONTROLLER_CHANGED);
                     }
                     return currentROIControllerIndex;
                 }
@@ -462,6 +464,9 @@ namespace HalROIs
                         {
                             ho_ModelXld.Dispose();
                             ho_ModelXld = ((HDispObjObj)holist.HDispObj).HObject.CopyObj(1, -1);
+                            // Each entry collects only its own kept contours.
+                            ho_TempXld.Dispose();
+                            HOperatorSet.GenEmptyObj(out ho_TempXld);
                             HOperatorSet.CountObj(ho_ModelXld, out hv_Number);
                             for (hv_Index = 1; hv_Index.Continue(hv_Number, 1); hv_Index = hv_Index.TupleAdd(1))
                             {
@@ -571,25 +576,29 @@ namespace HalROIs
         }
         private void rectangle1_Shape()
         {
-            // This needs a current controller; getCurrentROIController returns null until one has
-            // been added.
+            // Without a current controller, which is the case until one has been added, no shape
+            // is set.
             resetAllShapeCheck();
-            getCurrentROIController().setROIShape(new ROIRectangle1());
+            if (currentROIControllerIndex >= 0)
+                getCurrentROIController().setROIShape(new ROIRectangle1());
         }
         private void rectangle2_Shape()
         {
             resetAllShapeCheck();
-            getCurrentROIController().setROIShape(new ROIRectangle2());
+            if (currentROIControllerIndex >= 0)
+                getCurrentROIController().setROIShape(new ROIRectangle2());
         }
         private void circle_Shape()
         {
             resetAllShapeCheck();
-            getCurrentROIController().setROIShape(new ROICircle());
+            if (currentROIControllerIndex >= 0)
+                getCurrentROIController().setROIShape(new ROICircle());
         }
         private void ellipse_Shape()
         {
             resetAllShapeCheck();
-            getCurrentROIController().setROIShape(new ROIEllipse());
+            if (currentROIControllerIndex >= 0)
+                getCurrentROIController().setROIShape(new ROIEllipse());
         }
         private void resetAllShapeCheck()
         {
@@ -779,7 +788,8 @@ namespace HalROIs
             // exceptionText is set before the event so observers can read the message while
             // handling ERR_DEFINING_GC.
             this.exceptionText = message;
-            NotifyIconObserver(this.getCurrentROIController(), ROIsEventType.ERR_DEFINING_GC);
+            if (NotifyIconObserver != null)
+                NotifyIconObserver(this.getCurrentROIController(), ROIsEventType.ERR_DEFINING_GC);
         }
 
         //  For display dependencies on ROIs in eventhandling
@@ -993,8 +1003,9 @@ namespace HalROIs
                                     getCurrentROIController().resetROI();
                                 }
                                 currentROIControllerIndex = i;
-                                this.NotifyIconObserver(getCurrentROIController(),
-                                    ROIsEventType.EVENT_ROI_CONTROLLER_CHANGED);
+                                if (NotifyIconObserver != null)
+                                    this.NotifyIconObserver(getCurrentROIController(),
+                                        ROIsEventType.EVENT_ROI_CONTROLLER_CHANGED);
                                 return;
                             }
                         }
@@ -1079,12 +1090,11 @@ namespace HalROIs
                         getCurrentROIController().RaiseROIsChanged(ROIsEventType.EVENT_UPDATE_ROI);
                 }
             }
-            else
+            // mouseDown opens the zoom window whenever no ROI claims the press, with or without
+            // ROIs shown; a press on an ROI opens none.
+            if (viewState == ROIsViewState.MODE_VIEW_ZOOMWINDOW && ZoomWindow != null)
             {
-                if (viewState == ROIsViewState.MODE_VIEW_ZOOMWINDOW)
-                {
-                    ZoomWindow.Dispose();
-                }
+                ZoomWindow.Dispose();
             }
         }
 
@@ -1137,9 +1147,11 @@ namespace HalROIs
                     startY = e.Y - motionY;
                 }
             }
-            else if (viewState == ROIsViewState.MODE_VIEW_ZOOMWINDOW)
+            else if (viewState == ROIsViewState.MODE_VIEW_ZOOMWINDOW && ZoomWindow != null &&
+                ZoomWindow.IsInitialized())
             {
                 //  move zoom window
+                //  A press on an ROI opens none, and mouseUp closes the last one.
                 HSystem.SetSystem("flush_graphic", "false");
                 // Flushing is off while the zoom window is moved and redrawn, so the intermediate
                 // states are not shown.
@@ -1619,8 +1631,10 @@ namespace HalROIs
                         zoomWndFactor = (double)imgh / (double)viewPort.Height;
                     }
                     // setImagePart stores its last two arguments as imageHeight and imageWidth, so
-                    // these become partH - 1 and partW - 1.
+                    // the image's own size is put back afterwards.
                     setImagePart(0, 0, partH - 1, partW - 1);
+                    imageHeight = imgh;
+                    imageWidth = imgw;
                 }
             }
             catch (HalconException err)

@@ -88,7 +88,7 @@ namespace HalROIs
             // A non-negative width starts from a full width×height rectangle, so negative ROIs cut
             // from the whole image; otherwise the start is an empty region.
             if (width >= 0)
-                ret = new HRegion(0, 0, height, width);
+                ret = new HRegion(0, 0, height - 1, width - 1);
             else
             {
                 ret = new HRegion();

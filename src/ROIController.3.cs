@@ -134,6 +134,7 @@ namespace HalROIs
         public void DeleteAllROIList()
         {
             ROIDoc.ROIs.Clear();
+            activeROIidx = -1;
         }
         //--------------------------------------------------------
         // Set ROI list to changing list region
@@ -141,12 +142,16 @@ namespace HalROIs
         public void SetList(List<ROI> ROIs, DelegateROIsChanged cb)
         {
             // The caller's list is copied by reference into the existing list, so adding or
-            // removing items here later does not change the caller's list.
+            // removing items here later does not change the caller's list. No ROI stays active,
+            // and cb, when given, is told of the new list.
             ROIDoc.ROIs.Clear();
             foreach (ROI r in ROIs)
             {
                 ROIDoc.ROIs.Add(r);
             }
+            activeROIidx = -1;
+            if (cb != null)
+                cb(this, ROIsEventType.EVENT_RESET_ROILIST);
         }
 
     }

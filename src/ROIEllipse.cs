@@ -44,7 +44,7 @@ namespace HalROIs
         }
 
         //创建并初始化ROI对象的属性
-        public ROIEllipse(double row, double col, double phi, double radius1, double radius2)
+        public ROIEllipse(double row, double col, double phi, double radius1, double radius2) : this()
 		{
 			this.midR = row;
 			this.midC = col;

@@ -27,7 +27,7 @@ namespace HalROIs
 			activeHandleIdx = 8;
 		}
 
-		public ROIRectangle1(double topLeftR, double topLeftC, double bottomRightR, double bottomRightC)
+		public ROIRectangle1(double topLeftR, double topLeftC, double bottomRightR, double bottomRightC) : this()
 		{
 			this.topLeftR = topLeftR;
 			this.topLeftC = topLeftC;

@@ -27,7 +27,7 @@ namespace HalROIs
 		private HHomMat2D hom2D;
 
 		//初始化ROI对象
-		public ROIRectangle2(double midR, double midC, double phi, double length1, double length2)
+		public ROIRectangle2(double midR, double midC, double phi, double length1, double length2) : this()
 		{
 			this.midR = midR;
 			this.midC = midC;

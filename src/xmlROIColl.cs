@@ -45,10 +45,17 @@ namespace HalROIs
             settings.XmlResolver = null;
             System.Xml.XmlReader reader = System.Xml.XmlReader.Create(fs, settings);
             // Malformed XML or values that do not fit their types, such as an unknown enum name,
-            // make Deserialize throw InvalidOperationException.
-            roi_coll rc = (roi_coll)serializer.Deserialize(reader);
-            reader.Close();
-            fs.Close();
+            // make Deserialize throw InvalidOperationException; the file is closed either way.
+            roi_coll rc;
+            try
+            {
+                rc = (roi_coll)serializer.Deserialize(reader);
+            }
+            finally
+            {
+                reader.Close();
+                fs.Close();
+            }
             return rc;
         }
 

@@ -71,6 +71,7 @@ namespace HalROIs.Tests
 
             List<ROI> back = ctrl.GetROIDoc(1).ROIs;
             Assert.Equal(rois.Select(r => r.GetType()), back.Select(r => r.GetType()));
+            Assert.Equal(back.Select(r => r.ROIShapeType), rois.Select(r => r.ROIShapeType));
             for (int i = 0; i < rois.Count; i++)
             {
                 Assert.Equal(rois[i].OperatorFlag, back[i].OperatorFlag);
@@ -124,6 +125,25 @@ namespace HalROIs.Tests
             HRegion expected = rect.getRegion().Union2(circle.getRegion());
             Assert.Equal(0, expected.Difference(all).AreaCenter(out _, out _));
             Assert.Equal(0, all.Difference(expected).AreaCenter(out _, out _));
+        }
+
+        [Fact]
+        public void ClearingOrReplacingTheListLeavesNoROIActive()
+        {
+            HalROIsCtrl ctrl = TestSupport.Control();
+            ROIController rc = ctrl.GetCurrentROIController();
+            rc.AddROI(new ROIRectangle1(10, 10, 50, 50));
+            rc.DeleteAllROIList();
+            Assert.Null(rc.getActiveROI());
+            ctrl.Repaint();
+
+            rc.AddROI(new ROIRectangle1(10, 10, 50, 50));
+            rc.AddROI(new ROICircle { Row = 100, Column = 100, Radius = 20 });
+            List<ROIsEventType> events = new List<ROIsEventType>();
+            rc.SetList(new List<ROI> { new ROIRectangle1(60, 60, 90, 90) }, (c, evt) => events.Add(evt));
+            Assert.Null(rc.getActiveROI());
+            Assert.Equal(ROIsEventType.EVENT_RESET_ROILIST, Assert.Single(events));
+            ctrl.Repaint();
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -47,18 +48,34 @@ namespace HalROIs.Tests
             string dxf = TestSupport.TempFile(".dxf");
             ctrl.SaveXld(dxf);
 
-            Point p = TestSupport.ToWindow(hwc, 50, 60);
-            TestSupport.Mouse(hwc, "MouseDown", p, MouseButtons.Right);
-            TestSupport.Mouse(hwc, "MouseUp", p, MouseButtons.Right);
-            hwc.ContextMenuStrip.Show(hwc, p);
-            ToolStripItem delete = hwc.ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text == "删除选中");
-            Assert.True(delete.Enabled);
-            delete.PerformClick();
-            hwc.ContextMenuStrip.Close();
+            Action<double, double> deleteAt = (row, column) =>
+            {
+                Point p = TestSupport.ToWindow(hwc, row, column);
+                TestSupport.Mouse(hwc, "MouseDown", p, MouseButtons.Right);
+                TestSupport.Mouse(hwc, "MouseUp", p, MouseButtons.Right);
+                hwc.ContextMenuStrip.Show(hwc, p);
+                ToolStripItem delete = hwc.ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text == "删除选中");
+                Assert.True(delete.Enabled);
+                delete.PerformClick();
+                hwc.ContextMenuStrip.Close();
+            };
+            deleteAt(50, 60);
 
             string text = File.ReadAllText(dxf);
             Assert.Single(Regex.Matches(text, "POLYLINE").Cast<Match>());
             Assert.Contains("10\n130\n20\n170\n", text);
+
+            // A second model entry keeps only its own contours; the file then holds that entry's.
+            HObject hit2, kept2, both2;
+            HOperatorSet.GenContourPolygonXld(out hit2, new HTuple(new double[] { 200, 200, 200 }), new HTuple(new double[] { 200, 220, 240 }));
+            HOperatorSet.GenContourPolygonXld(out kept2, new HTuple(new double[] { 210, 230 }), new HTuple(new double[] { 250, 280 }));
+            HOperatorSet.ConcatObj(hit2, kept2, out both2);
+            ctrl.AddIconicVar(both2, null, "modelxld");
+            deleteAt(200, 220);
+
+            text = File.ReadAllText(dxf);
+            Assert.Single(Regex.Matches(text, "POLYLINE").Cast<Match>());
+            Assert.Contains("10\n280\n20\n230\n", text);
         }
 
         [Fact]
@@ -123,6 +140,37 @@ namespace HalROIs.Tests
             Assert.True(magnifier.Bounds.Contains(80, 120));
             using (Bitmap shown = TestSupport.Dump(magnifier))
                 Assert.Equal(Color.Red.ToArgb(), shown.GetPixel(shown.Width / 2, shown.Height / 2).ToArgb());
+            TestSupport.Mouse(hwc, "MouseUp", new Point(80, 120));
+            Assert.Empty(hwc.Controls);
+
+            // Dragging a shape's handle in this mode opens no magnifier and leaves none to move.
+            ROIController rc = new ROIController();
+            rc.NotifyRCObserver += (c, evt) => { };
+            view.addROIController(rc);
+            rc.addROI(new ROIRectangle1(100, 100, 140, 200));
+            TestSupport.Mouse(hwc, "MouseDown", new Point(100, 100));
+            TestSupport.Mouse(hwc, "MouseMove", new Point(110, 105));
+            TestSupport.Mouse(hwc, "MouseUp", new Point(110, 105));
+            Assert.Empty(hwc.Controls);
+        }
+
+        [Fact]
+        public void ViewWithoutControllersOrObserversTakesShapePicksSwitchesAndColourErrors()
+        {
+            HWindowControl hwc = new HWindowControl { Size = new Size(320, 240) };
+            HWndCtrl view = new HWndCtrl(hwc);
+            hwc.ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text == "矩形").PerformClick();
+
+            ROIController first = new ROIController(), second = new ROIController();
+            view.addROIController(first);
+            view.addROIController(second);
+            Assert.Same(second, view.setCurrentROIController(1));
+            Assert.Equal(0, view.setCurrentROIController(first));
+
+            view.setIconicVar(TestSupport.Image(320, 240, (r, c) => TestSupport.Gray), false);
+            view.AddIconicVar(new HRegion(10, 10, 20, 20), new System.Collections.Hashtable { { "Color", "no-such-colour" } });
+            view.repaint();
+            Assert.NotEqual("", view.exceptionText);
         }
     }
 }
