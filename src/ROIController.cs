@@ -348,7 +348,7 @@ namespace HalROIs
                 // change active ROI
                 if (index >= 0)
                 {
-                    activeROIidx = index; ;
+                    activeROIidx = index;
                 }
 
                 // determine whether repaint
