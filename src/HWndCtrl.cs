@@ -56,8 +56,7 @@ namespace HalROIs
                     currentROIControllerIndex = idx;
                     // Observers, if any, are told only when the index actually changes; reselecting
                     // the current controller just returns it.
-                    if (NotifyIconObserver != null)
-                        this.NotifyIconObserver(getCurrentROIController(), ROIsEventType.EVENT_ROI_CONTROLLER_CHANGED);
+                    raiseIconObserver(ROIsEventType.EVENT_ROI_CONTROLLER_CHANGED);
                 }
                 return ROIControllerList[currentROIControllerIndex];
             }
@@ -77,8 +76,7 @@ namespace HalROIs
                     {
                         getCurrentROIController().setActiveROIIdx(-1);
                         currentROIControllerIndex = i;
-                        if (NotifyIconObserver != null)
-                            this.NotifyIconObserver(getCurrentROIController(), ROIsEventType.EVENT_ROI_CONTROLLER_CHANGED);
+                        raiseIconObserver(ROIsEventType.EVENT_ROI_CONTROLLER_CHANGED);
                     }
                     return currentROIControllerIndex;
                 }
@@ -86,6 +84,12 @@ namespace HalROIs
             return -1;
         }
         public event DelegateROIsChanged NotifyIconObserver;  
+        // Tells the observers, when any are attached, of evt on the current controller.
+        private void raiseIconObserver(ROIsEventType evt)
+        {
+            if (NotifyIconObserver != null)
+                NotifyIconObserver(getCurrentROIController(), evt);
+        }
         bool mousePressed = false;
         //  Flags for view operations
         int windowWidth, windowHeight;          // Size of window in pixels
@@ -576,29 +580,27 @@ namespace HalROIs
         }
         private void rectangle1_Shape()
         {
+            setShape(new ROIRectangle1());
+        }
+        private void rectangle2_Shape()
+        {
+            setShape(new ROIRectangle2());
+        }
+        private void circle_Shape()
+        {
+            setShape(new ROICircle());
+        }
+        private void ellipse_Shape()
+        {
+            setShape(new ROIEllipse());
+        }
+        private void setShape(ROI shape)
+        {
             // Without a current controller, which is the case until one has been added, no shape
             // is set.
             resetAllShapeCheck();
             if (currentROIControllerIndex >= 0)
-                getCurrentROIController().setROIShape(new ROIRectangle1());
-        }
-        private void rectangle2_Shape()
-        {
-            resetAllShapeCheck();
-            if (currentROIControllerIndex >= 0)
-                getCurrentROIController().setROIShape(new ROIRectangle2());
-        }
-        private void circle_Shape()
-        {
-            resetAllShapeCheck();
-            if (currentROIControllerIndex >= 0)
-                getCurrentROIController().setROIShape(new ROICircle());
-        }
-        private void ellipse_Shape()
-        {
-            resetAllShapeCheck();
-            if (currentROIControllerIndex >= 0)
-                getCurrentROIController().setROIShape(new ROIEllipse());
+                getCurrentROIController().setROIShape(shape);
         }
         private void resetAllShapeCheck()
         {
@@ -788,8 +790,7 @@ namespace HalROIs
             // exceptionText is set before the event so observers can read the message while
             // handling ERR_DEFINING_GC.
             this.exceptionText = message;
-            if (NotifyIconObserver != null)
-                NotifyIconObserver(this.getCurrentROIController(), ROIsEventType.ERR_DEFINING_GC);
+            raiseIconObserver(ROIsEventType.ERR_DEFINING_GC);
         }
 
         //  For display dependencies on ROIs in eventhandling
@@ -1003,9 +1004,7 @@ namespace HalROIs
                                     getCurrentROIController().resetROI();
                                 }
                                 currentROIControllerIndex = i;
-                                if (NotifyIconObserver != null)
-                                    this.NotifyIconObserver(getCurrentROIController(),
-                                        ROIsEventType.EVENT_ROI_CONTROLLER_CHANGED);
+                                raiseIconObserver(ROIsEventType.EVENT_ROI_CONTROLLER_CHANGED);
                                 return;
                             }
                         }
