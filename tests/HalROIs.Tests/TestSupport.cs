@@ -9,6 +9,9 @@ using System.Windows.Forms;
 using HalconDotNet;
 using HalROIs;
 
+// The classes draw with System.Drawing, whose text layout under Mono crashes when two threads use it at once.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace HalROIs.Tests
 {
     static class TestSupport
