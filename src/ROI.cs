@@ -125,6 +125,28 @@ namespace HalROIs
 		public abstract void createROI(double midX, double midY);
 		public abstract void draw(HWindow window, bool bShowHandles);
 		public abstract double distToClosestHandle(double x, double y);
+
+		//计算应用点到各句柄的距离，最近的句柄成为激活句柄
+		protected double distToClosestHandle(HTuple rows, HTuple cols, double x, double y)
+		{
+			double min = 10000;
+
+			double[] dis = new double[NumHandles];
+
+			for (int i = 0; i < NumHandles; i++)
+				dis[i] = HMisc.DistancePp(y, x, rows[i].D, cols[i].D);
+
+			for (int i = 0; i < NumHandles; i++)
+			{
+				if (dis[i] < min)
+				{
+					min = dis[i];
+					activeHandleIdx = i;
+				}
+			}
+
+			return dis[activeHandleIdx];
+		}
 		public abstract void displayActive(HWindow window);
 
 		public abstract HRegion getRegion();

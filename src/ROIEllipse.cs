@@ -142,26 +142,7 @@ namespace HalROIs
         //计算x,y应用点到与其最近的句柄的距离
 		public override double distToClosestHandle(double x, double y)
 		{
-
-			double min = 10000;
-
-			double[] dis = new double[NumHandles];
-
-			for (int i = 0; i < NumHandles; i++)
-				dis[i] = HMisc.DistancePp(y, x, rows[i].D, cols[i].D);
-
-            
-			for (int i = 0; i < NumHandles; i++)
-			{
-				if (dis[i] < min)
-				{
-					min = dis[i];
-					activeHandleIdx = i;
-				}
-
-			}
-
-			return dis[activeHandleIdx];
+			return distToClosestHandle(rows, cols, x, y);
 		}
 
         //控制当前激活句柄的绘制

@@ -78,24 +78,7 @@ namespace HalROIs
         //计算矩形句柄数组中距离传进参数图像点最近的句柄
 		public override double distToClosestHandle(double imgX, double imgY)
 		{
-			double min = 10000;
-
-            double[] dis = new double[NumHandles];
-
-			for (int i = 0; i < NumHandles; i++)
-				dis[i] = HMisc.DistancePp(imgY, imgX, rows[i].D, cols[i].D);
-
-			for (int i = 0; i < NumHandles; i++)
-			{
-				if (dis[i] < min)
-				{
-					min = dis[i];
-					activeHandleIdx=i;
-				}
-
-			}
-
-            return dis[activeHandleIdx];
+			return distToClosestHandle(rows, cols, imgX, imgY);
 		}
 
 

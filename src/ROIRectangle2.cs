@@ -101,23 +101,7 @@ namespace HalROIs
         //获取当前应用点与ROI中最近句柄的距离
 		public override double distToClosestHandle(double x, double y)
 		{
-			double min = 10000;
-
-			double[] dis = new double[NumHandles];
-
-			for (int i = 0; i < NumHandles; i++)
-				dis[i] = HMisc.DistancePp(y, x, rows[i].D, cols[i].D);
-
-			for (int i = 0; i < NumHandles; i++)
-			{
-				if (dis[i] < min)
-				{
-					min = dis[i];
-					activeHandleIdx = i;
-				}
-			}
-
-			return dis[activeHandleIdx];
+			return distToClosestHandle(rows, cols, x, y);
 		}
 
         //将激活句柄点相关的显示函数
