@@ -98,6 +98,12 @@ namespace HalconDotNet
     {
         private static HObject Region(HashSet<long> pixels) { return new HRegion(pixels); }
 
+        // The file name the writing operators use: extension added to a name without it.
+        internal static string WithExtension(string fileName, string extension)
+        {
+            return fileName.EndsWith(extension, StringComparison.OrdinalIgnoreCase) ? fileName : fileName + extension;
+        }
+
         private static HObject Shape(Action<HRegion> gen)
         {
             HRegion r = new HRegion();
@@ -191,7 +197,7 @@ namespace HalconDotNet
         // One POLYLINE entity a contour, x = column and y = row.
         public static void WriteContourXldDxf(HObject contours, HTuple fileName)
         {
-            string name = fileName.S.EndsWith(".dxf", StringComparison.OrdinalIgnoreCase) ? fileName.S : fileName.S + ".dxf";
+            string name = WithExtension(fileName.S, ".dxf");
             StringBuilder s = new StringBuilder("0\nSECTION\n2\nENTITIES\n");
             foreach (object o in contours.Elements)
             {
@@ -214,7 +220,7 @@ namespace HalconDotNet
         public static void WriteImage(HObject image, HTuple format, HTuple fillColor, HTuple fileName)
         {
             if (format.S != "bmp") throw new HalconException("HALCON error #5302: unsupported image format " + format.S);
-            string name = fileName.S.EndsWith(".bmp", StringComparison.OrdinalIgnoreCase) ? fileName.S : fileName.S + ".bmp";
+            string name = WithExtension(fileName.S, ".bmp");
             using (System.Drawing.Bitmap bmp = HWindow.ToBitmap(new HImage(image).Data))
                 bmp.Save(name, System.Drawing.Imaging.ImageFormat.Bmp);
         }
